@@ -83,8 +83,9 @@ public class JobTests : Play
         PickPlatform1();
         ChoiceWheel wheel = Find<ChoiceWheel>();
         GameObject topLeft = Field<GameObject>(wheel, "topLeft");
-        Input("down <Mouse>/leftButton", "wait 0.05");
+        Input("mouse 100 100", "down <Mouse>/leftButton", "wait 0.05");
         Assert.True(wheel.InMenu);
+        Assert.Equal(Scenes.ScreenCentre, Field<UnityEngine.InputSystem.InputAction>(wheel, "look").ReadValue<Vector2>());
         Assert.True(topLeft.GetComponent<Image>().enabled);
         Assert.True(wheel.GetComponent<LineRenderer>().enabled);
         Assert.True(Time.timeScale < 1);
@@ -210,28 +211,34 @@ public class JobTests : Play
         RunUntil(() => !rock, 4);
         ParticleDisabler effect = Find<ParticleDisabler>();
         Assert.Equal(8, effect.transform.position.x, 0.01f);
-        Input("wait 1.9");
-        Assert.True(effect);
-        Input("wait 0.2");
-        Assert.False(effect);
+        float made = Time.time;
+        RunUntil(() => PlayerPosition.x < 1, 3);
+        Assert.Equal(-8, boss.position.x, 0.01f);
+        RunUntil(() => !effect, 3);
+        Assert.Equal(made + 2, Time.time, 0.05f);
+        Assert.True(Camera.main.GetComponent<Animator>().GetBool("Shake"));
     }
 
     [Fact]
     public void Job13_TheBossItemKillsTheBossBreaksThePlatformAndRollsTheCredits()
     {
-        Load(2);
-        Input("stick 1 0", "wait 1.3", "down space", "wait 0.6", "up space", "wait 0.6", "down space", "wait 0.6", "up space", "wait 2.9", "stick 0 0", "wait 0.1");
+        RunToTheBossItem();
         Assert.Equal(30, PlayerPosition.x, 1f);
         Input("down e", "up e", "wait 0.1");
         Boss boss = Find<Boss>();
-        Assert.True(Field<bool>(Find<CameraFollower>(), "bossIsDeath"));
+        Animator camera = Camera.main.GetComponent<Animator>();
         Assert.False(Field<GameObject>(boss, "particles").activeSelf);
         Assert.False(boss.GetComponent<BoxCollider2D>().enabled);
-        Input("wait 2.8");
+        Input("wait 2");
+        camera.SetBool("Shake", false);
+        Input("wait 0.7");
         Assert.True(Find<FinalPlatform>());
         Input("wait 0.3");
         Assert.False(Find<FinalPlatform>());
-        Input("wait 2");
+        Assert.Equal("GlassParticles(Clone)", Find<ParticleDisabler>().gameObject.name);
+        Input("wait 1");
+        Assert.False(camera.GetBool("Shake"));
+        Input("wait 1");
         Assert.Equal("CreditsScene", SceneManager.GetActiveScene().name);
     }
 

@@ -49,10 +49,10 @@ public abstract class Play
         return UnityEngine.Object.FindObjectOfType<T>();
     }
 
-    protected static GameObject Named(string name)
+    protected static GameObject Named(string name, int index = 0)
     {
         List<GameObject> objects = (List<GameObject>)typeof(Engine).GetField("objects", Flags).GetValue(null);
-        return objects.FirstOrDefault(o => o.name == name);
+        return objects.Where(o => o.name == name).ElementAtOrDefault(index);
     }
 
     // A private or serialized field, read as the Inspector would show it.
@@ -84,6 +84,24 @@ public abstract class Play
     protected static bool Playing(string sound)
     {
         return Find<AudioManager>().newIsPlaying(sound);
+    }
+
+    protected static bool Grounded
+    {
+        get { return Field<bool>(Player, "isGrounded"); }
+    }
+
+    // Holds Fire, moves the mouse to the given pixel and releases: the choice wheel's pick.
+    protected static void Wheel(int x, int y)
+    {
+        Input("down <Mouse>/leftButton", "wait 0.05", $"mouse {x} {y}", "wait 0.1", "up <Mouse>/leftButton", "wait 0.05");
+    }
+
+    // In the boss scene: runs right from the start, jumping the destructibles, to the Boss item.
+    protected static void RunToTheBossItem()
+    {
+        Load(2);
+        Input("stick 1 0", "wait 1.3", "down space", "wait 0.6", "up space", "wait 0.6", "down space", "wait 0.6", "up space", "wait 2.9", "stick 0 0", "wait 0.1");
     }
 
     // In the main level: walks right from the start and picks up the Platform1 item at x 3.
