@@ -110,7 +110,7 @@ namespace UnityEngine
             realtime += FrameTime;
             Time.frameDeltaTime = FrameTime * Time.timeScale;
             Time.time += Time.frameDeltaTime;
-            foreach (MonoBehaviour behaviour in Behaviours().Where(b => !b.awoken))
+            foreach (MonoBehaviour behaviour in Live<MonoBehaviour>().Where(b => !b.awoken))
             {
                 behaviour.awoken = true;
                 Call(behaviour, "Awake");
@@ -119,7 +119,7 @@ namespace UnityEngine
                     Call(behaviour, "OnEnable");
                 }
             }
-            foreach (MonoBehaviour behaviour in Behaviours().Where(b => b.enabled && !b.started))
+            foreach (MonoBehaviour behaviour in Live<MonoBehaviour>().Where(b => b.enabled && !b.started))
             {
                 behaviour.started = true;
                 Call(behaviour, "Start");
@@ -199,14 +199,15 @@ namespace UnityEngine
             return true;
         }
 
-        static MonoBehaviour[] Behaviours()
+        // The components of type T on active objects.
+        internal static T[] Live<T>()
         {
-            return objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<MonoBehaviour>().ToArray();
+            return objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<T>().ToArray();
         }
 
         static void Send(string message)
         {
-            foreach (MonoBehaviour behaviour in Behaviours().Where(b => b.enabled && b.started))
+            foreach (MonoBehaviour behaviour in Live<MonoBehaviour>().Where(b => b.enabled && b.started))
             {
                 Call(behaviour, message);
             }

@@ -120,11 +120,6 @@ namespace UnityEngine.InputSystem
             internal InputActionPhase phase;
             internal Vector2 value;
 
-            public bool started
-            {
-                get { return phase == InputActionPhase.Started; }
-            }
-
             public bool performed
             {
                 get { return phase == InputActionPhase.Performed; }

@@ -85,13 +85,13 @@ namespace UnityEngine
 
         static Collider2D[] Colliders()
         {
-            return Engine.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<Collider2D>().Where(c => c.enabled).ToArray();
+            return Engine.Live<Collider2D>().Where(c => c.enabled).ToArray();
         }
 
         internal static void Step(float dt)
         {
             Collider2D[] colliders = Colliders();
-            foreach (Rigidbody2D body in Engine.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<Rigidbody2D>())
+            foreach (Rigidbody2D body in Engine.Live<Rigidbody2D>())
             {
                 body.velocity += gravity * (body.gravityScale * dt);
                 body.velocity *= 1 / (1 + body.drag * dt);
