@@ -83,10 +83,7 @@ namespace UnityEngine
 
         public static void Reset()
         {
-            foreach (GameObject gameObject in objects.ToArray())
-            {
-                Kill(gameObject);
-            }
+            KillAll();
             destroyQueue.Clear();
             routines.Clear();
             scenes.Clear();
@@ -150,13 +147,18 @@ namespace UnityEngine
 
         static void LoadPendingScene()
         {
+            KillAll();
+            activeScene = new SceneManagement.Scene { name = scenes[pendingScene].name, buildIndex = pendingScene };
+            pendingScene = -1;
+            scenes[activeScene.buildIndex].build();
+        }
+
+        static void KillAll()
+        {
             foreach (GameObject gameObject in objects.ToArray())
             {
                 Kill(gameObject);
             }
-            activeScene = new SceneManagement.Scene { name = scenes[pendingScene].name, buildIndex = pendingScene };
-            pendingScene = -1;
-            scenes[activeScene.buildIndex].build();
         }
 
         static void Kill(Object o)
