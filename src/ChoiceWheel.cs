@@ -69,6 +69,14 @@ public class ChoiceWheel : MonoBehaviour
 
     }
 
+    private void OnDisable()
+    {
+        click.performed -= Fire;
+        click.canceled -= Unfire;
+        click.Disable();
+        look.Disable();
+    }
+
     private void Start()
     {
         ///disables the mouse cursor

@@ -20,7 +20,7 @@ public class DestruableObject : MonoBehaviour
         if (collision.transform.tag == "DestructionArea")
         {
             // Only z is nonzero, so the effect is turned about the z axis only.
-            Instantiate(particle, transform.position, new Quaternion(0, 0, -1, 1));
+            Instantiate(particle, transform.position, new Quaternion(0, 0, -1, 1)).GetComponent<ParticleSystem>().textureSheetAnimation.SetSprite(0, sprite);
             Destroy(gameObject);
         }
 
@@ -30,7 +30,7 @@ public class DestruableObject : MonoBehaviour
         Debug.Log("Type " + collision.transform.tag);
         if (collision.transform.tag == "DestructionArea")
         {
-            Instantiate(particle, transform.position, new Quaternion(0, 0, -1, 1));
+            Instantiate(particle, transform.position, new Quaternion(0, 0, -1, 1)).GetComponent<ParticleSystem>().textureSheetAnimation.SetSprite(0, sprite);
             Destroy(gameObject);
         }
 

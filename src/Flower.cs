@@ -47,17 +47,20 @@ public class Flower : MonoBehaviour, TimeAffected
         {
             Debug.Log("OneCicle");
             yield return new WaitForSeconds(startFire);
-            FireBullet();
+            if (!disabledTime)
+            {
+                FireBullet();
+            }
             yield return new WaitForSeconds(endFire);
             if (disabledTime)
             {
-                GetComponent<Animator>().StopPlayback();
+                GetComponent<Animator>().StartPlayback();
                 while (disabledTime)
                 {
                     
                     yield return null;
                 }
-                GetComponent<Animator>().StartPlayback();
+                GetComponent<Animator>().StopPlayback();
             }
         }
 

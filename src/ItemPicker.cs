@@ -26,7 +26,7 @@ public class ItemPicker : MonoBehaviour
     public void PickItem(InputAction.CallbackContext context)
     {
         Debug.Log("Try To pick up item");
-        if (pickableItem != null)
+        if (context.performed && pickableItem != null)
         {
             Debug.Log("Pick Item");
             switch (pickableItem.GetSpecialItemType())

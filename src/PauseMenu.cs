@@ -8,6 +8,10 @@ public class PauseMenu : MonoBehaviour
 
     public void PauseGame(InputAction.CallbackContext context)
     {
+        if (!context.performed)
+        {
+            return;
+        }
         if (paused)
         {
             Time.timeScale = 1;

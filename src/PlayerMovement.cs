@@ -204,11 +204,11 @@ public class PlayerMovement : MonoBehaviour
             rb.velocity = new Vector2(rb.velocity.x, jumpHeight);
             FindObjectOfType<AudioManager>().Play("PlayerJump");
         }
-        else if (context.canceled && !isJumping) //Released the Jumped Key
+        else if (context.canceled && rb.velocity.y > 0) //Released the Jumped Key
         {
             isJumping = true;
-            // Keeps 20% of vertical speed, so -5 becomes -1. Setting isJumping stops this from
-            // running again before landing.
+            // Keeps 20% of the rising speed, so 5 becomes 1 and the jump is lower. A fall is not
+            // cut.
             rb.velocity = new Vector2(rb.velocity.x, rb.velocity.y * 0.2f); // Cut the Velocity of Y Axis to Shorten the Jump.
         }
     }

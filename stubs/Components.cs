@@ -6,7 +6,8 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    // Parameters only; a trigger stays set until it is read back and cleared with SetBool.
+    // Parameters and playback mode only; a trigger stays set until it is read back and cleared
+    // with SetBool.
     public class Animator : Behaviour
     {
         readonly Dictionary<string, float> parameters = new Dictionary<string, float>();
@@ -16,8 +17,15 @@ namespace UnityEngine
         public bool GetBool(string name) { return GetFloat(name) != 0; }
         public void SetFloat(string name, float value) { parameters[name] = value; }
         public float GetFloat(string name) { return parameters.GetValueOrDefault(name); }
-        public void StartPlayback() { }
-        public void StopPlayback() { }
+        public AnimatorRecorderMode recorderMode { get; private set; }
+        public void StartPlayback() { recorderMode = AnimatorRecorderMode.Playback; }
+        public void StopPlayback() { recorderMode = AnimatorRecorderMode.Offline; }
+    }
+
+    public enum AnimatorRecorderMode
+    {
+        Offline,
+        Playback
     }
 
     public class AudioClip : Object

@@ -169,6 +169,10 @@ namespace UnityEngine
                 {
                     Kill(child.gameObject);
                 }
+                foreach (MonoBehaviour behaviour in gameObject.components.OfType<MonoBehaviour>().Where(b => b.awoken && b.enabled && gameObject.activeInHierarchy).ToArray())
+                {
+                    Call(behaviour, "OnDisable");
+                }
                 gameObject.transform.SetParent(null);
                 gameObject.components.ForEach(c => c.destroyed = true);
                 objects.Remove(gameObject);

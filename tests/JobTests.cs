@@ -26,7 +26,11 @@ public class JobTests : Play
     [Fact]
     public void Job02_JumpRisesFallsAndLandsWithImpact()
     {
-        Input("down space", "wait 0.1", "up space");
+        // A frame on, the first frame after the press runs a physics step: the player leaves the ground at once.
+        Input("wait 0.02", "down space", "wait 0.1");
+        float rising = Body.velocity.y;
+        Input("up space");
+        Assert.Equal(rising * 0.2f, Body.velocity.y, 0.01f);
         Assert.True(PlayerPosition.y > 1.5f && Body.velocity.y > 0);
         Assert.True(Playing("PlayerJump"));
         RunUntil(() => Field<bool>(Player, "isGrounded"));
@@ -99,6 +103,9 @@ public class JobTests : Play
         Assert.False(wheel.GetComponent<LineRenderer>().enabled);
         Assert.Equal(1, Time.timeScale);
         Assert.Equal(Manager.DisableType.Platform1, CurrentItem);
+        UnityEngine.InputSystem.InputAction click = Field<UnityEngine.InputSystem.InputAction>(wheel, "click");
+        Load(2);
+        Assert.False(click.enabled);
     }
 
     [Fact]
@@ -236,6 +243,7 @@ public class JobTests : Play
         Input("wait 0.3");
         Assert.False(Find<FinalPlatform>());
         Assert.Equal("GlassParticles(Clone)", Find<ParticleDisabler>().gameObject.name);
+        Assert.Null(Named("GlassParticles(Clone)", 1));
         Input("wait 1");
         Assert.False(camera.GetBool("Shake"));
         Input("wait 1");
@@ -277,9 +285,11 @@ public class JobTests : Play
     public void Job16_PauseStopsTimeShowsTheCanvasAndResumes()
     {
         GameObject canvas = Field<GameObject>(Find<PauseMenu>(), "canvas");
-        Input("down escape", "up escape", "wait 0.1");
+        Input("down escape", "wait 0.1");
         Assert.Equal(0, Time.timeScale);
         Assert.True(canvas.activeSelf);
+        Input("up escape", "wait 0.1");
+        Assert.Equal(0, Time.timeScale);
         Input("click resume", "wait 0.1");
         Assert.Equal(1, Time.timeScale);
         Assert.False(canvas.activeSelf);

@@ -47,10 +47,16 @@ public class RuleTests : Play
         Input("wait 3");
         Assert.Equal(liftAt, (Vector2)lift.position);
         Assert.Equal(bulletAt, (Vector2)bullet.transform.position);
+        Animator flower = Find<Flower>().GetComponent<Animator>();
+        Assert.Equal(AnimatorRecorderMode.Playback, flower.recorderMode);
         Wheel(960, 540);
         Assert.Equal(Manager.DisableType.None, CurrentItem);
         Input("wait 0.2");
         Assert.NotEqual(liftAt, (Vector2)lift.position);
+        Assert.Equal(AnimatorRecorderMode.Offline, flower.recorderMode);
+        Wheel(1000, 500);
+        Input("wait 1");
+        Assert.True(bullet && !Named("Bullet(Clone)", 1));
     }
 
     [Fact]
@@ -81,7 +87,10 @@ public class RuleTests : Play
         Input("up space", "stick 1 0");
         RunUntil(() => !Grounded, 8);
         Input("wait 0.15", "down space", "wait 0.02");
-        Assert.True(Body.velocity.y < 0);
+        float falling = Body.velocity.y;
+        Assert.True(falling < 0);
+        Input("up space");
+        Assert.Equal(falling, Body.velocity.y);
     }
 
     [Fact]
