@@ -26,7 +26,8 @@ public class JobTests : Play
     [Fact]
     public void Job02_JumpRisesFallsAndLandsWithImpact()
     {
-        // A frame on, the first frame after the press runs a physics step: the player leaves the ground at once.
+        // One frame on, the frame after the press runs a physics step, so the player leaves the
+        // ground at once.
         Input("wait 0.02", "down space", "wait 0.1");
         float rising = Body.velocity.y;
         Input("up space");
