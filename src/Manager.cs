@@ -35,16 +35,16 @@ public class Manager : MonoBehaviour
         switch (type)
         {
             case DisableType.Platform1:
-                disablePlatform1.AddListener(new UnityAction(disable.ChangeState));
+                disablePlatform1.AddListener(disable.ChangeState);
                 break;
             case DisableType.Platform2:
-                disablePlatform2.AddListener(new UnityAction(disable.ChangeState));
+                disablePlatform2.AddListener(disable.ChangeState);
                 break;
             case DisableType.Time:
-                disableTime.AddListener(new UnityAction(disable.ChangeTime));
+                disableTime.AddListener(disable.ChangeTime);
                 break;
             case DisableType.Boss:
-                disableBoss.AddListener(new UnityAction(disable.ChangeState));
+                disableBoss.AddListener(disable.ChangeState);
                 break;
         }
 

@@ -16,7 +16,7 @@ public class MusicDelay : MonoBehaviour
     bool isCreditScene;
     void Start()
     {
-        ac = GetComponent(typeof (AudioSource)) as AudioSource;
+        ac = GetComponent<AudioSource>();
         // Scene names must match exactly. Any other scene keeps the clip already set on the
         // AudioSource.
         Scene t = SceneManager.GetActiveScene();

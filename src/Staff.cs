@@ -31,7 +31,7 @@ public class Staff : MonoBehaviour
             lastItem = Manager.DisableType.None;
             item.enabled = false;
         }
-        else if((int)type == 0)
+        else if(type == Manager.DisableType.Platform1)
         {
             lastItem = Manager.DisableType.Platform1;
             item.sprite = itemSprites[0];
