@@ -132,10 +132,6 @@ public class ChoiceWheel : MonoBehaviour
     private void PickItem()
     {
         Vector2 positionCenteredTopRight = new Vector2(1, 0);
-        /// <mouse position according to the menu position>
-        Vector2 posPoint = mouseScreenPosition;
-        /// <position of the menu>
-        Vector2 pos = menuScreenPosition;
         Vector2 direction = mouseScreenPosition - menuScreenPosition;
         /// <distance of a mouse position to the menu>
         float length = direction.magnitude;
@@ -313,7 +309,7 @@ public class ChoiceWheel : MonoBehaviour
        
         Vector3 menuPos = GetMenuPosition();
         lineRenderer.SetPosition(0,menuPos);
-        Vector3 mousePos = GetMousePosition();
+        GetMousePosition();
         Vector3 endPos = mouseWorldLimitedPosition;
         lineRenderer.SetPosition(1,endPos); 
     }
