@@ -18,7 +18,7 @@ public class Sound
 }
 
 /// <summary>
-/// Each Sound gets its own AudioSource in Awake, so Play, Stop and newIsPlaying work only after
+/// Each Sound gets its own AudioSource in Awake, so Play, Stop and IsPlaying work only after
 /// Awake has run.
 /// </summary>
 public class AudioManager : MonoBehaviour
@@ -52,7 +52,7 @@ public class AudioManager : MonoBehaviour
         Sound s = Array.Find(sounds, sound => sound.name == name);
         s.source.Stop();
     }
-    public bool newIsPlaying(string name)
+    public bool IsPlaying(string name)
     {
         Sound s = Array.Find(sounds, sound => sound.name == name);
         return s.source.isPlaying;

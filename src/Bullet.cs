@@ -8,7 +8,7 @@ public class Bullet : MonoBehaviour,TimeAffected
     float bulletSpeed;
     bool disabledTime;
     //kierunek lotu pocisku
-    Vector2 directory;
+    Vector2 direction;
     public void setDisabledTime(bool state)
     {
         disabledTime = state;
@@ -17,10 +17,10 @@ public class Bullet : MonoBehaviour,TimeAffected
     {
         bulletSpeed = speed;
     }
-    public void SetDirectory(Vector2 directory)
+    public void SetDirection(Vector2 direction)
     {
         //Modulo kierunku -> od wektora zostawiamy tylko wartosc kierunku
-        this.directory = Vector3.Normalize(directory);
+        this.direction = Vector3.Normalize(direction);
     }    
     private void FixedUpdate()
     {
@@ -30,8 +30,8 @@ public class Bullet : MonoBehaviour,TimeAffected
             Vector2 temp = transform.position;
             // Inside FixedUpdate, Unity reports the fixed step here, so bulletSpeed is in units
             // per second.
-            temp.y += directory.y * Time.deltaTime * bulletSpeed;
-            temp.x += directory.x * Time.deltaTime * bulletSpeed;
+            temp.y += direction.y * Time.deltaTime * bulletSpeed;
+            temp.x += direction.x * Time.deltaTime * bulletSpeed;
             transform.position = temp;
         }
     }

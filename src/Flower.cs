@@ -76,7 +76,7 @@ public class Flower : MonoBehaviour, TimeAffected
         Debug.Log("Fire bullet");
         GameObject bulletRef = Instantiate(bullet, FireSpot.position, FireSpot.rotation, FireSpot);
         bulletRef.GetComponent<Bullet>().SetSpeed(bulletSpeed);
-        bulletRef.GetComponent<Bullet>().SetDirectory(FireSpot.position-transform.position);
+        bulletRef.GetComponent<Bullet>().SetDirection(FireSpot.position-transform.position);
     }
     
 }

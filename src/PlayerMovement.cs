@@ -91,16 +91,16 @@ public class PlayerMovement : MonoBehaviour
         isGrounded = Physics2D.OverlapCircle(feetPos.position, 0.3f, groundMask);
         // The collider is used only to read the ground's tag. It is non-null exactly when
         // isGrounded is true, so it is read only inside that branch.
-        Collider2D groundCheckDir = Physics2D.OverlapCircle(feetPos.position, 0.3f, groundMask);
+        Collider2D groundCollider = Physics2D.OverlapCircle(feetPos.position, 0.3f, groundMask);
         if(isGrounded == true)
         {
             //We Use String/Tag File to indicating the Ground Type.
-            if (groundCheckDir.transform.tag == GroundType.Land.ToString())
+            if (groundCollider.transform.tag == GroundType.Land.ToString())
             {
                 groundType = GroundType.Land;
             }
 
-            else if (groundCheckDir.transform.tag == GroundType.Rock.ToString())
+            else if (groundCollider.transform.tag == GroundType.Rock.ToString())
             {
                 groundType = GroundType.Rock;
             }
@@ -172,13 +172,13 @@ public class PlayerMovement : MonoBehaviour
                 if (isGrounded == true)
                 {
                     //Add AudioPlayer.
-                    if (FindObjectOfType<AudioManager>().newIsPlaying("PlayerFootsteps") == false)
+                    if (FindObjectOfType<AudioManager>().IsPlaying("PlayerFootsteps") == false)
                     {
                         FindObjectOfType<AudioManager>().Play("PlayerFootsteps");
                     }
                 }
             }
-            else if(rb.velocity.x == 0 && FindObjectOfType<AudioManager>().newIsPlaying("PlayerFootsteps"))
+            else if(rb.velocity.x == 0 && FindObjectOfType<AudioManager>().IsPlaying("PlayerFootsteps"))
             {
                 FindObjectOfType<AudioManager>().Stop("PlayerFootsteps");
             }

@@ -83,7 +83,7 @@ public abstract class Play
 
     protected static bool Playing(string sound)
     {
-        return Find<AudioManager>().newIsPlaying(sound);
+        return Find<AudioManager>().IsPlaying(sound);
     }
 
     protected static bool Grounded
