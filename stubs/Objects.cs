@@ -155,11 +155,6 @@ namespace UnityEngine
             return gameObject.GetComponent<T>();
         }
 
-        public Component GetComponent(Type type)
-        {
-            return gameObject.GetComponent(type);
-        }
-
         public Component[] GetComponents(Type type)
         {
             return gameObject.GetComponents(type);
